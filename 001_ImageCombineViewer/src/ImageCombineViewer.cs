@@ -219,7 +219,7 @@ namespace ImageCombineViewer
 		private void RefreshPicSize()
 		{
 			//首先保证转动滚动滚轴后，CurrentPositionY正确
-			CurrentPositionY = (long) ( (double)(_Pages * _PageHeight) * (double)vScrollBar1.Value / vScrollBar1.Maximum);
+			CurrentPositionY = (long) ( (double)(_Pages * (_PageHeight + pageGapSize)) * (double)vScrollBar1.Value / vScrollBar1.Maximum);
 			
 			//如果页面宽度小于窗口，则不需要水平滚动，否则因为有水平滚动条，所以pictureBox1的高度变小。
 			if (_PageWidth <= panel1.Width - vScrollBar1.Width)
@@ -334,6 +334,11 @@ namespace ImageCombineViewer
 				{
 					_CurrentPumber = PicNumberEnd - 1;
 				}
+			}
+			// Kept within the pages there are, as the setter does: -1 when there are none.
+			if (_CurrentPumber > _Pages - 1)
+			{
+				_CurrentPumber = _Pages - 1;
 			}
 
 			//调整缓冲范围的图片显示
@@ -596,13 +601,14 @@ namespace ImageCombineViewer
 		private void DrawViewer()
 		{
 			//修正垂直滚动条改变范围发生移动
-			if (CurrentPositionY < 0 )
-			{
-				CurrentPositionY = 0;
-			}
 			if (CurrentPositionY > (_PageHeight + pageGapSize) * _Pages - panel1.Height)
 			{
 				CurrentPositionY = (pageGapSize + _PageHeight) * _Pages - panel1.Height;
+			}
+			// The top limit comes last, so pages shorter than the view start at the top.
+			if (CurrentPositionY < 0 )
+			{
+				CurrentPositionY = 0;
 			}
 			//修正水平滚动条改变大小引起的移动
 			if (CurrentPositionX < 0 )
@@ -813,8 +819,9 @@ namespace ImageCombineViewer
 		/// <param name="e">e</param>
 		private void vScrollBar1_Scroll(object sender, ScrollEventArgs e)
 		{ 
-			// Value 50 of Maximum 100 with 10 pages of 2970 gives 14850.
-			CurrentPositionY = (int) ((double)e.NewValue / vScrollBar1.Maximum * (_Pages * _PageHeight)); 
+			// The canvas includes the gaps, as in DrawViewer: Value 50 of Maximum 100 with 10 pages of
+			// 2970 and gap 12 gives 14910.
+			CurrentPositionY = (int) ((double)e.NewValue / vScrollBar1.Maximum * (_Pages * (_PageHeight + pageGapSize))); 
 			DrawViewer();
 		}
 
