@@ -17,17 +17,17 @@ namespace Tests
     /// </summary>
     class SolidPages : IDrawData
     {
-        readonly int count, width, height;
+        readonly int count, width, height, first;
         readonly int testThread = Thread.CurrentThread.ManagedThreadId;
         readonly List<KeyValuePair<int, bool>> asked = new List<KeyValuePair<int, bool>>();
-        /// <summary>Set when the test ends, so that a worker still running adds nothing to the shared cache.</summary>
-        public volatile bool Closed;
 
-        public SolidPages(int count, int width, int height)
+        /// <summary>Page n has the colour of page first + n, so that two documents can differ.</summary>
+        public SolidPages(int count, int width, int height, int first = 0)
         {
             this.count = count;
             this.width = width;
             this.height = height;
+            this.first = first;
         }
 
         public int Pages { get { return count; } }
@@ -40,9 +40,8 @@ namespace Tests
         public Bitmap GetPageBitmap(int PageNumber)
         {
             lock (asked) asked.Add(new KeyValuePair<int, bool>(PageNumber, Thread.CurrentThread.ManagedThreadId == testThread));
-            if (Closed) return null;
             Bitmap page = new Bitmap(width, height);
-            using (Graphics g = Graphics.FromImage(page)) g.Clear(Color.FromArgb(ColorOf(PageNumber)));
+            using (Graphics g = Graphics.FromImage(page)) g.Clear(Color.FromArgb(ColorOf(first + PageNumber)));
             return page;
         }
 
@@ -127,7 +126,6 @@ namespace Tests
 
         public void Dispose()
         {
-            if (Source != null) Source.Closed = true;
             Viewer.DrawData = null;
             Form.Dispose();
             Application.ThreadException -= OnThreadException;
@@ -149,6 +147,15 @@ namespace Tests
                 Assert.Equal(new[] { 0, 1 }, source.Asked(true).Distinct().OrderBy(p => p));
                 Assert.Equal(SolidPages.ColorOf(0), h.ScreenColor(100, 125));
                 Assert.Equal(SolidPages.ColorOf(1), h.ScreenColor(100, 250 + 12 + 20));
+
+                using (Host other = new Host(new SolidPages(6, 200, 250, 10), 200, 250))
+                {
+                    other.Form.Left = h.Form.Right;
+                    h.Viewer.Refresh();
+                    other.Pump();
+                    Assert.Equal(SolidPages.ColorOf(0), h.ScreenColor(100, 125));
+                    Assert.Equal(SolidPages.ColorOf(10), other.ScreenColor(100, 125));
+                }
 
                 h.Viewer.DrawData = null;
                 h.Pump();
@@ -267,7 +274,7 @@ namespace Tests
             {
                 WaitForWorker(h, 1, 2, 3, 4);
 
-                Viewer.ImageCache.Instance.Clear();
+                h.Viewer.imageCache.Clear();
                 h.Source.ClearLog();
                 h.Viewer.CurrentPageNumber = 2;
                 WaitForWorker(h, 1, 3, 4, 5, 6);
@@ -278,7 +285,7 @@ namespace Tests
         /// <summary>Waits until the viewer's worker, not the test's thread, has fetched the pages into the cache.</summary>
         static void WaitForWorker(Host h, params int[] pages)
         {
-            Func<bool> done = () => !pages.Except(h.Source.Asked(false)).Any() && pages.All(Viewer.ImageCache.Instance.Contains);
+            Func<bool> done = () => !pages.Except(h.Source.Asked(false)).Any() && pages.All(h.Viewer.imageCache.Contains);
             DateTime deadline = DateTime.Now.AddSeconds(10);
             while (!done() && DateTime.Now < deadline)
             {
@@ -291,22 +298,15 @@ namespace Tests
         [Fact]
         public void CacheDropsThePageFarthestFromTheOneAdded()
         {
-            Viewer.ImageCache cache = Viewer.ImageCache.Instance;
-            int size = cache.CacheSize;
-            try
-            {
-                cache.Clear();
-                cache.CacheSize = 2;
-                foreach (int page in new[] { 1, 2, 3, 10 }) cache.Add(page, new Bitmap(1, 1));
-                Assert.Equal(new[] { false, true, true, true }, new[] { 1, 2, 3, 10 }.Select(cache.Contains));
-                cache.Add(0, new Bitmap(1, 1));
-                Assert.Equal(new[] { true, true, true, false }, new[] { 0, 2, 3, 10 }.Select(cache.Contains));
-            }
-            finally
-            {
-                cache.CacheSize = size;
-                cache.Clear();
-            }
+            Viewer.ImageCache cache = new Viewer.ImageCache();
+            cache.CacheSize = 2;
+            int[] pages = { 1, 2, 3, 10 };
+            Bitmap[] added = pages.Select(page => new Bitmap(1, 1)).ToArray();
+            for (int i = 0; i < pages.Length; i++) cache.Add(pages[i], added[i]);
+            Assert.Equal(new[] { false, true, true, true }, pages.Select(cache.Contains));
+            Assert.Throws<ArgumentException>(() => added[0].Width);
+            cache.Add(0, new Bitmap(1, 1));
+            Assert.Equal(new[] { true, true, true, false }, new[] { 0, 2, 3, 10 }.Select(cache.Contains));
         }
     }
 }

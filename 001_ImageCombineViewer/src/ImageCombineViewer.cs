@@ -43,6 +43,8 @@ namespace ImageCombineViewer
 		private Queue WaitingGetBitmapPages = new Queue();
 		//进程用时间缓冲
 		private ManualResetEvent autoEvent = new ManualResetEvent(false);
+		// This viewer's own bitmaps, keyed by page number of its own document.
+		internal ImageCache imageCache = new ImageCache();
 
 		private int _Pages;
 		private int _PageWidth = 2100;
@@ -61,6 +63,12 @@ namespace ImageCombineViewer
 				components.Dispose();
 			}
 			base.Dispose( disposing );
+			// Wakes GetBitmapThread, which ends once the control is disposed. Set under the
+			// queue's lock, as the worker checks and resets there.
+			lock(WaitingGetBitmapPages)
+			{
+				autoEvent.Set();
+			}
 		}
 
 		//鼠标控制的标识
@@ -83,11 +91,11 @@ namespace ImageCombineViewer
 			this.pictureBox1.MouseDown +=new MouseEventHandler(pictureBox1_MouseDown);
 
 			//设置图片缓冲区缓冲数量为最小缓冲CacheSize*2
-			ImageCache.Instance.CacheSize = 2 * CacheSize;
+			imageCache.CacheSize = 2 * CacheSize;
 
 			//启动图片获取线程
 			Thread t = new Thread(new ThreadStart(GetBitmapThread));
-			// A background thread does not keep the process alive, and its loop never ends.
+			// A background thread does not keep the process alive, and its loop ends at Dispose.
 			t.IsBackground = true;
 			t.Start();
 		}
@@ -104,9 +112,14 @@ namespace ImageCombineViewer
 			set
 			{
 				_Pages = value;
-				// Cached bitmaps are keyed only by page number, so a new page count drops them all
-				// rather than show pages from the previous source.
-				ImageCache.Instance.Clear();
+				// Cached bitmaps and queued numbers are keyed only by page number, so a new page count
+				// drops them all rather than show pages from the previous source. The worker adds
+				// under the same lock.
+				lock(WaitingGetBitmapPages)
+				{
+					WaitingGetBitmapPages.Clear();
+					imageCache.Clear();
+				}
 				RefreshPicSize();
 			}
 		}
@@ -299,7 +312,11 @@ namespace ImageCombineViewer
 			}
 			for(int PageNumber = PicNumberStart; PageNumber <= PicNumberEnd; PageNumber ++) 
 			{
-				RenderPages(PageNumber,e.Graphics);
+				// The worker's Add may dispose an evicted bitmap, so none is drawn outside the cache's lock.
+				lock(imageCache.objLock)
+				{
+					RenderPages(PageNumber,e.Graphics);
+				}
 			}
 
 			//根据图片的可视高度，设置当前页面，始终将页面可视高度较大的那张图片的页码，作为当
@@ -366,13 +383,13 @@ namespace ImageCombineViewer
 						}
 					}
 
-					if (!HasPres && (PicNumberEnd + i <Pages) && !ImageCache.Instance.Contains(PicNumberEnd + i))
+					if (!HasPres && (PicNumberEnd + i <Pages) && !imageCache.Contains(PicNumberEnd + i))
 					{
 						WaitingGetBitmapPages.Enqueue(PicNumberEnd + i);
 					}
 					// Only numbers above zero are queued backward, so page 0 is loaded by
 					// RenderPages during paint, never by the worker.
-					if (!HasNext && !ImageCache.Instance.Contains(PicNumberStart - i) && (PicNumberStart - i > 0))
+					if (!HasNext && !imageCache.Contains(PicNumberStart - i) && (PicNumberStart - i > 0))
 					{
 						WaitingGetBitmapPages.Enqueue(PicNumberStart - i);
 					}
@@ -430,7 +447,7 @@ namespace ImageCombineViewer
 		private void GetBitmapThread()
 		{
 			int PageNumber = -1;
-			for(;;)
+			while (!IsDisposed)
 			{
 				// -1 marks that nothing was dequeued this pass.
 				PageNumber = -1;
@@ -440,6 +457,13 @@ namespace ImageCombineViewer
 					if (WaitingGetBitmapPages.Count > 0)
 					{
 						PageNumber = (int) WaitingGetBitmapPages.Dequeue();
+					}
+					else if (!IsDisposed)
+					{
+						// The event is manual-reset. Without Reset, a Set left from an earlier paint
+						// would let WaitOne return at once with an empty queue. Reset runs under the
+						// lock that paint and Dispose set under, so no later Set is lost.
+						autoEvent.Reset(); 
 					}
 				}
 
@@ -458,15 +482,24 @@ namespace ImageCombineViewer
 					// running. The page is then loaded on the next paint instead.
 					try
 					{
-						Bitmap bm = ImageCache.Instance.GetBitmap(PageNumber);
+						Bitmap bm = imageCache.GetBitmap(PageNumber);
 						if (bm == null)
 						{
-							Bitmap bmp = DrawData.GetPageBitmap(PageNumber);
+							IDrawData source = DrawData;
+							Bitmap bmp = source.GetPageBitmap(PageNumber);
 							if (bmp != null)
 							{
 								//为了防止GDI+的资源异常，需要执行bitmap.clone()复制一个新的bitmap
 								Bitmap cb = (Bitmap)bmp.Clone();
-								ImageCache.Instance.Add(PageNumber, cb);
+								// Kept only if the source was not replaced meanwhile; Pages clears
+								// under this lock.
+								lock(WaitingGetBitmapPages)
+								{
+									if (source == _DrawData)
+									{
+										imageCache.Add(PageNumber, cb);
+									}
+								}
 							}
 						}
 					}
@@ -475,9 +508,6 @@ namespace ImageCombineViewer
 				} //if (PageNumber > 0)
 				else
 				{
-					// The event is manual-reset. Without Reset, a Set left from an earlier paint
-					// would let WaitOne return at once with an empty queue.
-					autoEvent.Reset(); 
 					autoEvent.WaitOne();
 				}
 			}
@@ -490,7 +520,7 @@ namespace ImageCombineViewer
 		private void RenderPages(int PageNumber,Graphics graphics )
 		{
 			// A page the worker has not cached yet is fetched here on the UI thread.
-			Bitmap b = ImageCache.Instance.GetBitmap(PageNumber);
+			Bitmap b = imageCache.GetBitmap(PageNumber);
 			if ( b == null)
 			{
 				b = DrawData.GetPageBitmap(PageNumber);
@@ -498,7 +528,7 @@ namespace ImageCombineViewer
 				{
 					//为了防止GDI+的资源异常，需要执行bitmap.clone()复制一个新的bitmap
 					Bitmap cb = (Bitmap)b.Clone();
-					ImageCache.Instance.Add(PageNumber, cb);
+					imageCache.Add(PageNumber, cb);
 					b = cb;
 				}
 			}
@@ -519,6 +549,8 @@ namespace ImageCombineViewer
 			SolidBrush ab = new SolidBrush(Color.Black);
 			PointF StartPoint = new PointF(10 - CurrentPositionX, PageNumber * (_PageHeight + pageGapSize) - CurrentPositionY + 10);
 			graphics.DrawString(PageNumberString, font, ab, StartPoint);
+			font.Dispose();
+			ab.Dispose();
 			//绘制页面间隔和页面边框
 			Pen myPen = new Pen(BackColor, pageGapSize); 
 			// A pen as wide as the gap, drawn gap / 2 above the next page's top, paints over the
@@ -534,6 +566,7 @@ namespace ImageCombineViewer
 				-CurrentPositionX, 
 				PageNumber * (pageGapSize + _PageHeight) - CurrentPositionY,
 				_PageWidth - 1, _PageHeight - 1);
+			pen.Dispose();
 
 		}
 
@@ -837,21 +870,22 @@ namespace ImageCombineViewer
 		}
 
 		/// <summary>
-		/// 图象缓冲操作类，采用的是单实例模式
+		/// 图象缓冲操作类，每个控件使用各自的实例
 		/// </summary>
 		internal class ImageCache
 		{
 			/// <summary>
-			/// One static instance serves every viewer, so a second viewer shares these bitmaps,
-			/// and setting Pages on either one clears them for both.
+			/// A shared instance. The viewers do not use it: each keeps its own in imageCache, so
+			/// two viewers never show or clear each other's pages.
 			/// </summary>
 			static readonly ImageCache _Instance=new ImageCache();
 
 			Hashtable hashCache=new Hashtable();
-			Object objLock = new Object();
+			// Held by the viewer's paint while it draws, since Add disposes the bitmaps it evicts.
+			internal Object objLock = new Object();
 			int _CacheSize=10;
 
-			private ImageCache()
+			internal ImageCache()
 			{
 			}
 
@@ -898,6 +932,7 @@ namespace ImageCombineViewer
 									MaxNum = i;
 								}
 							}
+							((Bitmap)hashCache[MaxNum]).Dispose();
 							hashCache.Remove(MaxNum);
 						}
 
