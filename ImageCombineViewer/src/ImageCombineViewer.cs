@@ -50,7 +50,7 @@ namespace ImageCombineViewer
 		private int _PageWidth = 2100;
 		private int _PageHeight = 2970;
 		private IDrawData _DrawData = null;
-		private int _CurrentPumber = 0;
+		private int _CurrentPageNumber = 0;
 
 		/// <summary>
 		/// Dispose data
@@ -188,24 +188,24 @@ namespace ImageCombineViewer
 		{
 			get
 			{
-				return _CurrentPumber;
+				return _CurrentPageNumber;
 			}
 			set
 			{
-				_CurrentPumber = value;
+				_CurrentPageNumber = value;
 				//调整防止页码超出范围
-				if (_CurrentPumber < 0)
+				if (_CurrentPageNumber < 0)
 				{
-					_CurrentPumber = 0;
+					_CurrentPageNumber = 0;
 				}
 				// Runs after the lower bound, so with Pages 0 the result is -1.
-				if (_CurrentPumber > Pages - 1)
+				if (_CurrentPageNumber > Pages - 1)
 				{
-					_CurrentPumber = Pages - 1;
+					_CurrentPageNumber = Pages - 1;
 				}
 
 				//将当前页面显示滚动到开头
-				CurrentPositionY = _CurrentPumber * (_PageHeight + pageGapSize);
+				CurrentPositionY = _CurrentPageNumber * (_PageHeight + pageGapSize);
 				DrawViewer();
 			}
 		}
@@ -323,7 +323,7 @@ namespace ImageCombineViewer
 			//前页码
 			if (PicNumberStart == PicNumberEnd)
 			{
-				_CurrentPumber = PicNumberStart;
+				_CurrentPageNumber = PicNumberStart;
 			}
 			else if ( GetPageVisibleHeight(PicNumberStart) > GetPageVisibleHeight(PicNumberEnd))
 			{
@@ -332,30 +332,30 @@ namespace ImageCombineViewer
 				{
 					//如果第一张和第二张是连续的页码，则据该页码记为当前页码，否则说明两个可视页面
 					//之间有间断					
-					_CurrentPumber = PicNumberStart;
+					_CurrentPageNumber = PicNumberStart;
 				}
 				else
 				{
 					// Start and end are more than one apart, so a whole page lies between them and
 					// is taken as current.
-					_CurrentPumber = PicNumberStart + 1;
+					_CurrentPageNumber = PicNumberStart + 1;
 				}
 			}
 			else
 			{
 				if(PicNumberEnd - 1 == PicNumberStart )
 				{					
-					_CurrentPumber = PicNumberEnd;
+					_CurrentPageNumber = PicNumberEnd;
 				}
 				else
 				{
-					_CurrentPumber = PicNumberEnd - 1;
+					_CurrentPageNumber = PicNumberEnd - 1;
 				}
 			}
 			// Kept within the pages there are, as the setter does: -1 when there are none.
-			if (_CurrentPumber > _Pages - 1)
+			if (_CurrentPageNumber > _Pages - 1)
 			{
-				_CurrentPumber = _Pages - 1;
+				_CurrentPageNumber = _Pages - 1;
 			}
 
 			//调整缓冲范围的图片显示
@@ -828,7 +828,7 @@ namespace ImageCombineViewer
 		public void MoveNextPage() 
 		{
 			// Goes through the setter so the view scrolls and clamps.
-			if (_CurrentPumber < Pages - 1) 
+			if (_CurrentPageNumber < Pages - 1) 
 			{
 				CurrentPageNumber += 1;
 			}
@@ -839,7 +839,7 @@ namespace ImageCombineViewer
 		/// </summary>
 		public void MovePreviousPage() 
 		{
-			if (_CurrentPumber > 0) 
+			if (_CurrentPageNumber > 0) 
 			{
 				CurrentPageNumber -= 1;
 			}
