@@ -362,8 +362,8 @@ namespace ImageCombineViewer
 			//判断是否需要添加图片绘制任务，将可视区域前后的页面加入预读队列
 			for (int i = 1; i <= CacheSize; i ++)
 			{
-				bool HasPres=false;
 				bool HasNext=false;
+				bool HasPrevious=false;
 				
 
 				// The queue is shared with GetBitmapThread, so it is scanned and filled under its
@@ -371,25 +371,25 @@ namespace ImageCombineViewer
 				lock(WaitingGetBitmapPages)
 				{
 					//判断队列是否存在和当前元素相关的元素
-					foreach ( int ch in WaitingGetBitmapPages )
+					foreach ( int QueuedPage in WaitingGetBitmapPages )
 					{
-						if (PicNumberEnd + i == ch)
-						{
-							HasPres = true;
-						}
-						if (PicNumberStart - i == ch)
+						if (PicNumberEnd + i == QueuedPage)
 						{
 							HasNext = true;
 						}
+						if (PicNumberStart - i == QueuedPage)
+						{
+							HasPrevious = true;
+						}
 					}
 
-					if (!HasPres && (PicNumberEnd + i <Pages) && !imageCache.Contains(PicNumberEnd + i))
+					if (!HasNext && (PicNumberEnd + i <Pages) && !imageCache.Contains(PicNumberEnd + i))
 					{
 						WaitingGetBitmapPages.Enqueue(PicNumberEnd + i);
 					}
 					// Only numbers above zero are queued backward, so page 0 is loaded by
 					// RenderPages during paint, never by the worker.
-					if (!HasNext && !imageCache.Contains(PicNumberStart - i) && (PicNumberStart - i > 0))
+					if (!HasPrevious && !imageCache.Contains(PicNumberStart - i) && (PicNumberStart - i > 0))
 					{
 						WaitingGetBitmapPages.Enqueue(PicNumberStart - i);
 					}
