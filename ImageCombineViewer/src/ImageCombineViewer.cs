@@ -85,7 +85,7 @@ namespace ImageCombineViewer
 
 			panel1.BackColor = this.BackColor;
 			// Event Process
-			this.MouseWheel += new MouseEventHandler(pnlRight_MouseWheel);
+			this.MouseWheel += new MouseEventHandler(ImageCombineViewer_MouseWheel);
 			this.pictureBox1.MouseUp +=new MouseEventHandler(pictureBox1_MouseUp);
 			this.pictureBox1.MouseMove +=new MouseEventHandler(pictureBox1_MouseMove);
 			this.pictureBox1.MouseDown +=new MouseEventHandler(pictureBox1_MouseDown);
@@ -691,11 +691,11 @@ namespace ImageCombineViewer
 			pictureBox1.Refresh();
 		}
 		/// <summary>
-		/// pnlRight_MouseWheel
+		/// ImageCombineViewer_MouseWheel
 		/// </summary>
 		/// <param name="sender">Sender.</param>
 		/// <param name="e">E.</param>
-		private void pnlRight_MouseWheel(object sender, MouseEventArgs e) 
+		private void ImageCombineViewer_MouseWheel(object sender, MouseEventArgs e) 
 		{
 			if (e.Delta < 0)
 			{
