@@ -232,7 +232,7 @@ namespace ImageCombineViewer
 		private void RefreshPicSize()
 		{
 			//首先保证转动滚动滚轴后，CurrentPositionY正确
-			CurrentPositionY = (long) ( (double)(_Pages * (_PageHeight + pageGapSize)) * (double)vScrollBar1.Value / vScrollBar1.Maximum);
+			CurrentPositionY = (long) ( (double)(_Pages * (_PageHeight + pageGapSize)) * vScrollBar1.Value / vScrollBar1.Maximum);
 			
 			//如果页面宽度小于窗口，则不需要水平滚动，否则因为有水平滚动条，所以pictureBox1的高度变小。
 			if (_PageWidth <= panel1.Width - vScrollBar1.Width)
@@ -656,7 +656,7 @@ namespace ImageCombineViewer
 
 			//在滚动条大小变化的情况下，控制滚动条也会引起拖动事件
 			//所以要进行修正，正式CurrentPositionY的长度值可能超过滚动条的范围
-			int ScrollBarValue = (int)((double)CurrentPositionY / (double)(_Pages * (_PageHeight + pageGapSize)) * vScrollBar1.Maximum) ;
+			int ScrollBarValue = (int)((double)CurrentPositionY / (_Pages * (_PageHeight + pageGapSize)) * vScrollBar1.Maximum) ;
 				
 			// Setting Value outside 0..Maximum throws ArgumentOutOfRangeException, so the mapped
 			// value is clamped first.
@@ -674,7 +674,7 @@ namespace ImageCombineViewer
 			}
 
 
-			int ScrollBarValueH = (int)((double)CurrentPositionX / (double)(PageWidth - pictureBox1.Width) * hScrollBar1.Maximum) ;
+			int ScrollBarValueH = (int)((double)CurrentPositionX / (PageWidth - pictureBox1.Width) * hScrollBar1.Maximum) ;
 			if ( ScrollBarValueH > hScrollBar1.Maximum)
 			{
 				hScrollBar1.Value = hScrollBar1.Maximum;
@@ -938,12 +938,6 @@ namespace ImageCombineViewer
 
 						hashCache.Add (PageNumber,bmp);
 					}
-					//检查缓存占用情况
-					string s = "";
-					foreach( int i in hashCache.Keys )
-					{
-						s = string.Format("{0},{1}",s,i);
-					}
 				}
 			}
 			/// <summary>
@@ -972,12 +966,10 @@ namespace ImageCombineViewer
 			/// <returns></returns>
 			public bool Contains(int PageNumber)
 			{
-				bool b;
 				lock(objLock)
 				{
-					 b = hashCache.Contains(PageNumber);
+					return hashCache.Contains(PageNumber);
 				}
-				return b;
 			}
 
 			public int CacheSize
